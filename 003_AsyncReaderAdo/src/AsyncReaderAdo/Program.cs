@@ -39,7 +39,7 @@ namespace HR
             String SqlQuery = "select * from HumanResources.Employee";
             IEmployee Employee = new Employee();
 
-            SqlDataReader iDataReader = ExecuteQuery(SqlQuery);
+            SqlDataReader iDataReader = DbDAL.DBHelper.ExecuteQuery(SqlQuery);
             while (iDataReader.Read())
             {
                 Employee = new Employee();
@@ -82,5 +82,15 @@ namespace HR
     {
         int EmployeeID { get; set; }
         string LoginID { get; set; }
+    }
+
+    // The program's start: lists every employee.
+    public class Program
+    {
+        static void Main()
+        {
+            foreach (IEmployee Employee in new Employees())
+                Console.WriteLine(Employee.EmployeeID + " " + Employee.LoginID);
+        }
     }
 }

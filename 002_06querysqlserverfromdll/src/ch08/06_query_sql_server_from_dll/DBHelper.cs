@@ -19,7 +19,7 @@ namespace DbDAL
         {
             //Create Connection
             SqlConnection _objSqlConnection;
-            _objSqlConnection = new SqlConnection("Data Source=dbserver.example\\SQLEXPRESS;Initial Catalog=AdventureWorks;Persist Security Info=True;User ID=<user>;Password=<password>;Asynchronous Processing=true");
+            _objSqlConnection = new SqlConnection(Environment.GetEnvironmentVariable("ADVENTUREWORKS") ?? "Data Source=dbserver.example\\SQLEXPRESS;Initial Catalog=AdventureWorks;Persist Security Info=True;User ID=<user>;Password=<password>");
             _objSqlConnection.Open();
 
             //Create Command
