@@ -1,5 +1,5 @@
 // The DbDAL DLL's example: runs the query given as its argument and writes each row, tab-separated.
-#:project 002_06querysqlserverfromdll/src/ch08/06_query_sql_server_from_dll/DbDAL.csproj
+#:project 002_06querysqlserverfromdll/src/DbDAL/DbDAL.csproj
 using System.Data.SqlClient;
 
 SqlDataReader reader = DbDAL.DBHelper.ExecuteQuery(args[0]);
