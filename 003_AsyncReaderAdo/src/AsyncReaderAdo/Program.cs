@@ -37,7 +37,7 @@ namespace HR
         public Employees()
         {
             String SqlQuery = "select * from HumanResources.Employee";
-            IEmployee Employee = new Employee();
+            IEmployee Employee;
 
             SqlDataReader iDataReader = DbDAL.DBHelper.ExecuteQuery(SqlQuery);
             while (iDataReader.Read())
@@ -84,7 +84,7 @@ namespace HR
         string LoginID { get; set; }
     }
 
-    // The program's start: lists every employee.
+    // Lists every employee.
     public class Program
     {
         static void Main()
